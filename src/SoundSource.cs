@@ -44,7 +44,9 @@ public class SoundSource: MonoBehaviour
 	{
 		if (audio.clip != null)
 		{
-			if (audio.isPlaying)
+			// A clip that runs out while fading still finishes its fade, so a queued clip is not
+			// lost and onEnd does not fire for it.
+			if (audio.isPlaying || isFading)
 			{
 				if (isFading)
 				{
