@@ -98,6 +98,12 @@ namespace UnityEngine
 				Vector3 forward = this * new Vector3(0, 0, 1), right = this * new Vector3(1, 0, 0), up = this * Vector3.up;
 				const double degrees = 180 / Math.PI;
 				double x = Math.Asin(Math.Clamp(-forward.y, -1, 1)) * degrees, y = Math.Atan2(forward.x, forward.z) * degrees, z = Math.Atan2(right.y, up.y) * degrees;
+				// Looking straight up or down, y and z turn about the same axis: all of it goes to y.
+				if (Math.Abs(forward.y) > 0.9999f)
+				{
+					y = Math.Atan2(-right.z, right.x) * degrees;
+					z = 0;
+				}
 				return new Vector3((float)(x + 360) % 360, (float)(y + 360) % 360, (float)(z + 360) % 360);
 			}
 		}
