@@ -33,8 +33,9 @@ public static class Game
 
 		GameObject ending = Add("Ending", new Vector3(0, 0.5f, 0.2f), Vector3.zero);
 		ending.AddComponent<AudioSource>();
-		ending.AddComponent<Ending>().ending = Clip("Ending");
-		ending.GetComponent<Ending>().splash = new Texture2D { name = "EndingSplash" };
+		Ending end = ending.AddComponent<Ending>();
+		end.ending = Clip("Ending");
+		end.splash = new Texture2D { name = "EndingSplash" };
 
 		GameObject game = Add("Game", Vector3.zero, Vector3.zero);
 		game.AddComponent<Variables>();
