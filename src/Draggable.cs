@@ -41,9 +41,9 @@ public class Draggable: MonoBehaviour
 
 	void OnEnable ()
 	{
-		Add();
 		angle = Random.Range(-10f, 10f);
 		onTableTargetPos = transform.position;
+		Add();
 		onTableTargetPos.z = Mathf.Clamp(onTableTargetPos.z, -0.19f, 0.19f);
 		onTableTargetPos.x = Mathf.Clamp(onTableTargetPos.x, -0.57f, 0.57f);
 		onTablePosition = onTableTargetPos;

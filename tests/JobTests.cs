@@ -63,11 +63,13 @@ public class JobTests: Play
 	public void ClickBringsAPaperToTheViewpointAndBackAndADragSlidesIt ()
 	{
 		Transform paper = GameObject.Find("PaperBattery").transform;
+		Transform other = GameObject.Find("PaperFlashlight").transform;
+		Run("wait 0.5");
+		Assert.Equal(0.0011f, other.position.y, 4);
 		Assert.Contains("PaperBattery plays Pick", Click(420, 360));
 		Assert.True(Vector3.Distance(paper.position, PaperViewpoint.mainTransform.position) < 0.01f);
 		Assert.Contains("PaperBattery plays PutDown", Click(420, 360));
 		Assert.Equal(-0.2f, paper.position.x, 2);
-		Transform other = GameObject.Find("PaperFlashlight").transform;
 		Run("mouse 860 360", "press Mouse0", "mouse 960 360", "release Mouse0", "wait 0.5");
 		Assert.True(other.position.x > 0.25f);
 		Assert.True(other.position.y > paper.position.y);
