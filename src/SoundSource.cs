@@ -36,6 +36,7 @@ public class SoundSource: MonoBehaviour
 	
 	public void Stop ()
 	{
+		queuedClip = null;
 		if (audio.isPlaying)
 			isFading = true;
 	}
