@@ -100,8 +100,8 @@ public class DialogueMenu: MonoBehaviour
 		GUI.skin = skin;
 		GUI.depth = 10;
 		XmlNode node = null;
-		List<int> optionIndexesWP = new List<int>();
-		List<int> optionIndexesnP = new List<int>();
+		List<int> paperOptionIndexes = new List<int>();
+		List<int> otherOptionIndexes = new List<int>();
 		// optionConditions and isOptionOnPaper must have one entry per option text; DialoguePlayer
 		// builds them in step.
 		if (data.optionTexts != null)
@@ -109,16 +109,16 @@ public class DialogueMenu: MonoBehaviour
 				if (data.optionConditions[i] == null || Variables.AskByString(data.optionConditions[i]))
 				{
 					if (data.isOptionOnPaper[i])
-						optionIndexesWP.Add(i);
+						paperOptionIndexes.Add(i);
 					else
-						optionIndexesnP.Add(i);
+						otherOptionIndexes.Add(i);
 				}
 		GUILayout.BeginArea(new Rect(16, 0, 150, Screen.height));
 		GUILayout.BeginHorizontal();
 		GUILayout.BeginVertical();
 		GUILayout.FlexibleSpace();
 		GUILayout.FlexibleSpace();
-		foreach (int i in optionIndexesWP)
+		foreach (int i in paperOptionIndexes)
 		{
 			if (GUILayout.Button(data.optionTexts[i]))
 			{
@@ -149,7 +149,7 @@ public class DialogueMenu: MonoBehaviour
 		GUILayout.BeginVertical();
 		GUILayout.FlexibleSpace();
 		GUILayout.FlexibleSpace();
-		foreach (int i in optionIndexesnP)
+		foreach (int i in otherOptionIndexes)
 		{
 			if (GUILayout.Button(data.optionTexts[i]))
 			{
