@@ -143,28 +143,28 @@ public class DialoguePlayer: MonoBehaviour
 				List<string> options = new List<string>();
 				List<string> optionConditions = new List<string>();
 				List<XmlNode> optionNodes = new List<XmlNode>();
-				List<bool> optionsPapers = new List<bool>();
+				List<bool> optionsOnPaper = new List<bool>();
 				foreach (XmlNode child in node.ChildNodes)
 					switch (child.Name)
 					{
 						case "a":
-							XmlNode text = child.Attributes["text"];
-							if (text != null)
-								options.Add(text.Value);
+							XmlNode answerAttribute = child.Attributes["text"];
+							if (answerAttribute != null)
+								options.Add(answerAttribute.Value);
 							else
 								options.Add("...");
-							text = child.Attributes["if"];
-							if (text != null)
-								optionConditions.Add(text.Value);
+							answerAttribute = child.Attributes["if"];
+							if (answerAttribute != null)
+								optionConditions.Add(answerAttribute.Value);
 							else
 								optionConditions.Add(null);
-							text = child.Attributes["paper"];
+							answerAttribute = child.Attributes["paper"];
 							// bool.Parse accepts only "true" or "false" in any case; other text
 							// throws.
-							if (text != null)
-								optionsPapers.Add(bool.Parse(text.Value));
+							if (answerAttribute != null)
+								optionsOnPaper.Add(bool.Parse(answerAttribute.Value));
 							else
-								optionsPapers.Add(false);
+								optionsOnPaper.Add(false);
 							// An answer with children continues into them; an empty answer
 							// continues after the p.
 							if (child.HasChildNodes)
@@ -182,17 +182,17 @@ public class DialoguePlayer: MonoBehaviour
 							}
 							// The inner text names the clip unless a clip attribute overrides it.
 							menuInput.clip = child.InnerText;
-							foreach (XmlNode subchild in child.Attributes)
-								switch (subchild.Name)
+							foreach (XmlNode soundAttribute in child.Attributes)
+								switch (soundAttribute.Name)
 								{
 									case "clip":
-										menuInput.clip = subchild.Value;
+										menuInput.clip = soundAttribute.Value;
 										break;
 									case "auto":
-										menuInput.timed = bool.Parse(subchild.Value);
+										menuInput.timed = bool.Parse(soundAttribute.Value);
 										break;
 									case "source":
-										menuInput.sourceName = subchild.Value;
+										menuInput.sourceName = soundAttribute.Value;
 										break;
 								}
 							// With several passing sound children, the last one sets the clip and
@@ -214,9 +214,9 @@ public class DialoguePlayer: MonoBehaviour
 					else
 						optionNodes.Add(GetNext(node));
 					optionConditions.Add(null);
-					optionsPapers.Add(false);
+					optionsOnPaper.Add(false);
 				}
-				menuInput.isOptionOnPaper = optionsPapers.ToArray();
+				menuInput.isOptionOnPaper = optionsOnPaper.ToArray();
 				menuInput.optionTexts = options.ToArray();
 				menuInput.optionNodes = optionNodes.ToArray();
 				menuInput.optionConditions = optionConditions.ToArray();
