@@ -30,11 +30,11 @@ public class Variables : MonoBehaviour {
 	public static bool AskByString(string expression) {
 		// OR is split first, so AND binds tighter: "A=1 AND B=2 OR C=3" means (A=1 AND B=2) OR
 		// C=3.
-		string[] pair = expression.Split(new string[] {"OR"}, System.StringSplitOptions.RemoveEmptyEntries);
-		if (pair.Length > 1) {
+		string[] statements = expression.Split(new string[] {"OR"}, System.StringSplitOptions.RemoveEmptyEntries);
+		if (statements.Length > 1) {
 			bool result = false;
 			
-			foreach(string statement in pair) {
+			foreach(string statement in statements) {
 				if (AskByString(statement)) {
 					result = true;
 					break;
@@ -44,11 +44,11 @@ public class Variables : MonoBehaviour {
 			return result;
 		}
 		
-		pair = expression.Split(new string[] {"AND"}, System.StringSplitOptions.RemoveEmptyEntries);
-		if (pair.Length > 1) {
+		statements = expression.Split(new string[] {"AND"}, System.StringSplitOptions.RemoveEmptyEntries);
+		if (statements.Length > 1) {
 			bool result = true;
 			
-			foreach(string statement in pair) {
+			foreach(string statement in statements) {
 				if (!AskByString(statement)) {
 					result = false;
 					break;
@@ -73,6 +73,7 @@ public class Variables : MonoBehaviour {
 		}
 		
 		string value = expression.Substring(symbol + 1).Trim();
+		int number;
 		switch (expression[symbol]) {
 		case '=':
 			// A variable name on the right is tried before a number, so "Health=End" compares two
@@ -80,9 +81,8 @@ public class Variables : MonoBehaviour {
 			if (values.ContainsKey(value)) {
 				return (values[variableName] == values[value]);
 			}
-			int number1 = 0;
-			if (int.TryParse(value, out number1)) {
-				return (values[variableName] == number1);
+			if (int.TryParse(value, out number)) {
+				return (values[variableName] == number);
 			}
 			print ("Can not find the value in \"" + expression + "\"");
 			break;
@@ -90,9 +90,8 @@ public class Variables : MonoBehaviour {
 			if (values.ContainsKey(value)) {
 				return (values[variableName] < values[value]);
 			}
-			int number2 = 0;
-			if (int.TryParse(value, out number2)) {
-				return (values[variableName] < number2);
+			if (int.TryParse(value, out number)) {
+				return (values[variableName] < number);
 			}
 			print ("Can not find the value in \"" + expression + "\"");
 			break;
@@ -100,9 +99,8 @@ public class Variables : MonoBehaviour {
 			if (values.ContainsKey(value)) {
 				return (values[variableName] > values[value]);
 			}
-			int number3 = 0;
-			if (int.TryParse(value, out number3)) {
-				return (values[variableName] > number3);
+			if (int.TryParse(value, out number)) {
+				return (values[variableName] > number);
 			}
 			print ("Can not find the value in \"" + expression + "\"");
 			break;
@@ -129,7 +127,6 @@ public class Variables : MonoBehaviour {
 				values[variableName] = values[value];
 				break;
 			}
-			number = 0;
 			if (int.TryParse(value, out number)) {
 				values[variableName] = number;
 				break;
@@ -142,7 +139,6 @@ public class Variables : MonoBehaviour {
 				values[variableName] -= values[value];
 				break;
 			}
-			number = 0;
 			if (int.TryParse(value, out number) && values.ContainsKey(variableName)) {
 				values[variableName] -= number;
 				break;
@@ -154,7 +150,6 @@ public class Variables : MonoBehaviour {
 				values[variableName] += values[value];
 				break;
 			}
-			number = 0;
 			if (int.TryParse(value, out number) && values.ContainsKey(variableName)) {
 				values[variableName] += number;
 				break;
