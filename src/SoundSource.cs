@@ -5,7 +5,7 @@ public class SoundSource: MonoBehaviour
 {
 	public delegate void Simple();
 
-	const float fading = 0.25f;
+	const float fadeTime = 0.25f;
 
 	public float defaultVolume = 1;
 	float phase;
@@ -52,7 +52,7 @@ public class SoundSource: MonoBehaviour
 				if (isFading)
 				{
 					// phase falls from 1 to 0 in 0.25 s and scales the volume.
-					phase -= Time.deltaTime / fading;
+					phase -= Time.deltaTime / fadeTime;
 					if (phase <= 0)
 					{
 						audio.Stop();
